@@ -1,0 +1,8 @@
+/// <summary>
+/// What a StateVariableSetter does to its bool.
+/// </summary>
+public enum SetBoolMode
+{
+    SetTrue,
+    SetFalse
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// What a StateVariableSetter does to its int.
+/// </summary>
+public enum SetIntMode
+{
+    Increment,
+    Set
+}
