@@ -15,7 +15,7 @@ public class QuitWithConfirmButton : MonoBehaviour
 	protected string m_confirmQuitState;
 	
 	/// <summary>
-	/// Only draws and reacts while registered with a menu; this class never registers it.
+	/// Only draws and reacts while registered with a menu, which Start does.
 	/// </summary>
 	protected void Button()															// Button function gets called inside of OnGUI function
 	{
@@ -24,5 +24,10 @@ public class QuitWithConfirmButton : MonoBehaviour
 			// leave our sub-menu
 			SystemGUI.PushState(m_confirmQuitState);
 		}
+	}
+	
+	protected void Start()
+	{
+		m_menu.menu.AddButton(Button, m_menu.drawOrder);
 	}
 }

@@ -66,7 +66,12 @@ public abstract class GameTest : IDisposable
 
 	protected static bool Logged(string text)
 	{
-		return Player.Log.Count(line => line.Contains(text)) > 0;
+		return Logs(text) > 0;
+	}
+
+	protected static int Logs(string text)
+	{
+		return Player.Log.Count(line => line.Contains(text));
 	}
 }
 
