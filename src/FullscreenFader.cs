@@ -14,6 +14,7 @@ public class FullscreenFader : MonoBehaviour
 	
 	private Color m_color;
 	private float m_alpha;
+	private int m_fade;
 	
 	/// <summary>
 	/// True while the fader covers any of the screen.
@@ -41,17 +42,25 @@ public class FullscreenFader : MonoBehaviour
 		s_instance.StartCoroutine(s_instance.FadeThrough(color, sceneName));
 	}
 	
+	/// <summary>
+	/// A new fade takes over from one still running, which stops.
+	/// </summary>
 	private IEnumerator FadeThrough(Color color, string sceneName)
 	{
+		int fade = ++m_fade;
 		m_color = color;
 		while (m_alpha < 1)
 		{
 			m_alpha = Mathf.Min(1, m_alpha + Time.deltaTime / kFadeTime);
 			yield return null;
+			if (fade != m_fade)
+			{
+				yield break;
+			}
 		}
 		Application.LoadLevel(sceneName);
 		yield return null;
-		while (m_alpha > 0)
+		while (m_alpha > 0 && fade == m_fade)
 		{
 			m_alpha = Mathf.Max(0, m_alpha - Time.deltaTime / kFadeTime);
 			yield return null;

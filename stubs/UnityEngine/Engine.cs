@@ -71,6 +71,11 @@ namespace UnityEngine
 		}
 	}
 
+	public static class AudioListener
+	{
+		public static float volume = 1;
+	}
+
 	public enum RuntimePlatform
 	{
 		OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer

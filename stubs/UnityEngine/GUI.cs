@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: immediate-mode GUI. Nothing draws: each call made in OnGUI is
-// recorded in draw order with its text ("Button:Play"), and the control the host clicked before
-// the frame answers as clicked (a button true, a toggle its flipped value).
+// recorded in draw order with its text ("Button:Play"; in a style of its own "Button[Big]:Play"),
+// and the control the host clicked before the frame answers as clicked (a button true, a toggle its
+// flipped value).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -45,22 +46,26 @@ namespace UnityEngine
 			s_skin = null;
 		}
 
-		internal static void Record(string kind, string text = null, int depthChange = 0)
+		internal static void Record(string kind, string text = null, int depthChange = 0, GUIStyle style = null)
 		{
+			if (style != null && style.name != string.Empty && style.name != kind.ToLower())
+			{
+				kind += "[" + style.name + "]";
+			}
 			s_drawn.Add(text == null ? kind : kind + ":" + text);
 			s_depth += depthChange;
 		}
 
 		/// <summary>Records a control and tells whether the host clicked it.</summary>
-		internal static bool Control(string kind, string text)
+		internal static bool Control(string kind, string text, GUIStyle style = null)
 		{
-			Record(kind, text);
+			Record(kind, text, 0, style);
 			return s_control++ == s_click;
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
-			return Control("Button", text);
+			return Control("Button", text, style);
 		}
 	}
 
@@ -73,12 +78,18 @@ namespace UnityEngine
 
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			GUI.Record("Label", text);
+			GUI.Record("Label", text, 0, style);
 		}
 
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			return GUI.Control("Button", text);
+			return GUI.Control("Button", text, style);
+		}
+
+		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
+		{
+			GUI.Record("Slider", value.ToString());
+			return value;
 		}
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
