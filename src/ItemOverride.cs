@@ -37,6 +37,7 @@ public class ItemOverride : MonoBehaviour, IMetaStateControlled
 				ItemManager.RegisterItemOverride(this, cItem);
 		}
 
+		m_bRegistered = true;
 		UpdateOverrides();
 	}
 
@@ -98,6 +99,8 @@ public class ItemOverride : MonoBehaviour, IMetaStateControlled
 		
 		foreach (InventoryItem cItem in Info[Controller.State].UsableItems)
 			ItemManager.UpdateItemUsability(cItem);
+
+		m_CLastActiveInfo = Info[Controller.State];
 	}
 	
 	protected void Reset()

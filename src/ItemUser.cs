@@ -28,13 +28,13 @@ public class ItemUser : MonoBehaviour
 	protected void SetItemImmediatelyUsable(InventoryItem a_CItem)
 	{
 		ItemManager.ItemStatus eStatus;
-		// A missing key leaves eStatus at its default; the None check below treats that as "not
+		// A missing key leaves eStatus at its default, Unset, which the check below treats as "not
 		// registered yet".
 		m_usedItems.TryGetValue(a_CItem, out eStatus);
 		
 		// Register only on first use so a switch from Eventual to Immediate does not register this
 		// user twice.
-		if(eStatus == ItemManager.ItemStatus.None)
+		if(eStatus == ItemManager.ItemStatus.Unset)
 			ItemManager.RegisterItemUser(this, a_CItem);
 		
 		// Skip the update when nothing changes, so repeated calls cost nothing and fire no
@@ -57,7 +57,7 @@ public class ItemUser : MonoBehaviour
 		// Same pattern as the immediate case: register once, refresh only on a real change.
 		m_usedItems.TryGetValue(a_CItem, out eStatus);
 		
-		if(eStatus == ItemManager.ItemStatus.None)
+		if(eStatus == ItemManager.ItemStatus.Unset)
 			ItemManager.RegisterItemUser(this, a_CItem);
 		
 		if(eStatus != ItemManager.ItemStatus.Eventual)

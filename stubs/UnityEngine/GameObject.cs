@@ -13,6 +13,7 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 		public int layer { get; set; }
+		public string tag { get; set; }
 
 		public GameObject() : this("New Game Object")
 		{
