@@ -281,12 +281,14 @@ public class InventoryDisplayItem : MonoBehaviour
 	/// </summary>
 	protected void UpdateQuantitySprites()
 	{
-		// Turn off the denominator and separator
-		m_denominatorSprite.SetSpriteUV(null);
-		m_separatorSprite.SetSpriteUV(null);
+		// The denominator and separator show while the item is sought
+		bool withDenominator = m_shown && m_denominator != 0;
+		m_denominatorSprite.SetSpriteUV(withDenominator ? QuantitySpriteUV(m_denominator) : null);
+		m_separatorSprite.SetSpriteUV(withDenominator ? m_separatorSpriteUV : null);
 		
-		// Turn off the numerator
-		m_numeratorSprite.SetSpriteUV(null);
+		// The numerator shows beside the denominator, or alone when more than one is held
+		m_numeratorSprite.SetSpriteUV(withDenominator || (m_shown && m_numerator > 1) ? QuantitySpriteUV(m_numerator) : null);
+		m_numeratorSprite.transform.position = (withDenominator ? m_numeratorWithDenomPos : m_numeratorAlonePos).position;
 
 		// Silhouette.
 		if (m_denominator != 0)
@@ -294,6 +296,11 @@ public class InventoryDisplayItem : MonoBehaviour
 
 		// Sparkle.
 		UpdateGlowColor();
+	}
+	
+	SpriteUV QuantitySpriteUV(int quantity)
+	{
+		return m_quantitySpriteUVs[Mathf.Clamp(quantity, 0, m_quantitySpriteUVs.Length - 1)];
 	}
 	
 	public bool OnLeft

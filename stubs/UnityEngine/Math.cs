@@ -23,6 +23,7 @@ namespace UnityEngine
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
+		public override bool Equals(object other) { return other is Vector2 && this == (Vector2)other; }
 		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
@@ -58,6 +59,7 @@ namespace UnityEngine
 			return a + (b - a) * Mathf.Clamp01(t);
 		}
 
+		public override bool Equals(object other) { return other is Vector3 && this == (Vector3)other; }
 		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
@@ -99,6 +101,7 @@ namespace UnityEngine
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 		}
 
+		public override bool Equals(object other) { return other is Color && this == (Color)other; }
 		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
@@ -108,6 +111,7 @@ namespace UnityEngine
 
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }

@@ -3,6 +3,41 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
+		Material m_sharedMaterial;
+		bool m_instanced;
+
+		public bool enabled = true;
+
+		public Material sharedMaterial
+		{
+			get { return m_sharedMaterial; }
+			set { m_sharedMaterial = value; m_instanced = false; }
+		}
+
+		/// <summary>The renderer's own copy of the shared material, made on first use.</summary>
+		public Material material
+		{
+			get
+			{
+				if (!m_instanced)
+				{
+					m_sharedMaterial = m_sharedMaterial ? new Material(m_sharedMaterial) : new Material((Shader)null);
+					m_instanced = true;
+				}
+				return m_sharedMaterial;
+			}
+			set { sharedMaterial = value; }
+		}
+
+		/// <summary>The unit square at the object's place, at its scale.</summary>
+		public Bounds bounds
+		{
+			get { return new Bounds(transform.position, transform.lossyScale); }
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
 	}
 
 	public class Camera : Behaviour
@@ -34,6 +69,24 @@ namespace UnityEngine
 	}
 
 	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Shader shader;
+
+		public Material(Shader shader)
+		{
+			this.shader = shader;
+		}
+
+		public Material(Material source)
+		{
+			name = source.name;
+			color = source.color;
+			shader = source.shader;
+		}
+	}
+
+	public class Shader : Object
 	{
 	}
 }

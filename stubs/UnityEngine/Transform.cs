@@ -63,6 +63,11 @@ namespace UnityEngine
 			return Children[index];
 		}
 
+		public Transform Find(string name)
+		{
+			return Children.Find(child => child.name == name);
+		}
+
 		public IEnumerator GetEnumerator()
 		{
 			return Children.ToArray().GetEnumerator();
