@@ -97,6 +97,15 @@ public class BellSequencePuzzle : Puzzle
 		Enabled = true;
 	}
 	
+	protected override IEnumerator OnCompleted()
+	{
+		if(CompleteVar != null)
+		{
+			CompleteVar.Value = true;
+		}
+		return base.OnCompleted();
+	}
+	
 	protected override void Update()
 	{
 		Active = CanBeActive;

@@ -191,20 +191,16 @@ public class InventoryDisplay : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// An item that the bar does not list flies to the bar itself.
+	/// </summary>
 	private IEnumerator FlyToBar(InventoryItem item, Vector3 from, SpriteUV spriteUV, SpriteMaterial material, StateBool stateVariable)
 	{
 		KeyValuePair<InventoryItem, StateBool> arrival = new KeyValuePair<InventoryItem, StateBool>(item, stateVariable);
 		m_arriving.Add(arrival);
-		Sprite flying = new GameObject(item.name + " Acquisition").AddComponent<Sprite>();
-		flying.m_material = material;
-		flying.SetSpriteUV(spriteUV);
-		Transform target = m_displayItems.Find(d => d.Item == item).transform;
-		for (float elapsed = 0; elapsed < kFlightTime; elapsed += Time.deltaTime)
-		{
-			flying.transform.position = Vector3.Lerp(from, target.position, elapsed / kFlightTime);
-			yield return null;
-		}
-		Destroy(flying.gameObject);
+		InventoryDisplayItem target = m_displayItems.Find(d => d.Item == item);
+		Sprite flying = Sprite.Create(item.name + " Acquisition", from, spriteUV, material);
+		yield return StartCoroutine(flying.FlyTo(target != null ? target.transform : transform, kFlightTime));
 		m_arriving.Remove(arrival);
 	}
 }

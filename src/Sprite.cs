@@ -70,6 +70,32 @@ public class Sprite : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// A new sprite showing the sprite UV in that kind of material, at the position.
+	/// </summary>
+	public static Sprite Create(string name, Vector3 position, SpriteUV spriteUV, SpriteMaterial material)
+	{
+		Sprite sprite = new GameObject(name).AddComponent<Sprite>();
+		sprite.transform.position = position;
+		sprite.m_material = material;
+		sprite.SetSpriteUV(spriteUV);
+		return sprite;
+	}
+	
+	/// <summary>
+	/// Moves the sprite to the target over the time, then destroys its object.
+	/// </summary>
+	public IEnumerator FlyTo(Transform target, float time)
+	{
+		Vector3 from = transform.position;
+		for (float elapsed = 0; elapsed < time; elapsed += Time.deltaTime)
+		{
+			transform.position = Vector3.Lerp(from, target.position, elapsed / time);
+			yield return null;
+		}
+		Destroy(gameObject);
+	}
+	
+	/// <summary>
 	/// Puts the sprite on whole pixels, so that it draws sharp.
 	/// </summary>
 	public void AlignToScreen()

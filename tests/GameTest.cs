@@ -64,6 +64,40 @@ public abstract class GameTest : IDisposable
 		return manager;
 	}
 
+	/// <summary>An orthographic main camera with HybridInput, one unit a pixel, centred on the origin.</summary>
+	protected static void MainCamera()
+	{
+		GameObject camera = new GameObject("Camera", typeof(Camera), typeof(HybridInput));
+		camera.tag = "MainCamera";
+		camera.camera.orthographicSize = 384;
+		camera.transform.position = new Vector3(0, 0, -5000);
+	}
+
+	/// <summary>An object with a 100 unit box collider at that place.</summary>
+	protected static GameObject Clickable(string name, float x, float y, float z = 0)
+	{
+		GameObject go = new GameObject(name, typeof(BoxCollider));
+		go.transform.position = new Vector3(x, y, z);
+		go.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		return go;
+	}
+
+	protected static void Press(Component c)
+	{
+		Player.Press(512 + c.transform.position.x, 384 + c.transform.position.y);
+	}
+
+	protected static void Release(Component c)
+	{
+		Player.Release(512 + c.transform.position.x, 384 + c.transform.position.y);
+	}
+
+	protected static void Click(Component c)
+	{
+		Press(c);
+		Release(c);
+	}
+
 	protected static bool Logged(string text)
 	{
 		return Logs(text) > 0;

@@ -23,10 +23,7 @@ public class InventoryTests : GameTest
 		m_lamp = Asset<InventoryItem>("Lamp", "m_enablers", new[] { m_lampVar }, "m_icon", Asset<SpriteUV>("LampIcon", "size", new Vector2(60, 60)));
 		Player.Register("InventoryItemBundles/bundle0", Asset<InventoryItemBundle>("b0", "m_items", new[] { m_key, m_lamp }));
 		SystemGUI.SetStateStack();
-		GameObject camera = new GameObject("Camera", typeof(Camera), typeof(HybridInput));
-		camera.tag = "MainCamera";
-		camera.camera.orthographicSize = 384;
-		camera.transform.position = new Vector3(0, 0, -100);
+		MainCamera();
 		new GameObject("Items", typeof(ItemManager));
 
 		GameObject slot = Inactive("Slot");
@@ -49,16 +46,6 @@ public class InventoryTests : GameTest
 		GameObject part = new GameObject(name, typeof(Sprite));
 		part.transform.parent = slot.transform;
 		return part.GetComponent<Sprite>();
-	}
-
-	static void Press(Component c)
-	{
-		Player.Press(512 + c.transform.position.x, 384 + c.transform.position.y);
-	}
-
-	static void Release(Component c)
-	{
-		Player.Release(512 + c.transform.position.x, 384 + c.transform.position.y);
 	}
 
 	static SpriteUV Shown(InventoryDisplayItem slot, string part)
@@ -93,8 +80,7 @@ public class InventoryTests : GameTest
 		Assert.Equal(m_usable, m_lampSlot.m_glow.renderer.material.color);
 		Assert.True(m_lampSlot.transform.position.x > m_keySlot.transform.position.x);
 
-		GameObject scroll = new GameObject("Scroll", typeof(BoxCollider));
-		scroll.transform.position = new Vector3(300, 0, 0);
+		GameObject scroll = Clickable("Scroll", 300, 0);
 		Sprite arrow = Part(scroll, "Arrow");
 		InventoryScrollButton button = scroll.AddComponent<InventoryScrollButton>();
 		button.m_adjustment = 1;
@@ -123,14 +109,12 @@ public class InventoryTests : GameTest
 		StateBool opened = Asset<StateBool>("ChestOpened");
 		StateBool lit = Asset<StateBool>("LampLit");
 		m_keyVars[0].Value = m_lampVar.Value = true;
-		GameObject chest = Inactive("Chest");
-		chest.transform.position = new Vector3(0, -200, 0);
-		chest.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		GameObject chest = Clickable("Chest", 0, -200);
+		chest.SetActive(false);
 		Add<ItemCatcher>(chest);
 		Add<CaughtItemUser>(chest, "m_desiredItems", new[] { m_key }, "m_usedVar", opened);
-		GameObject stand = Inactive("Stand");
-		stand.transform.position = new Vector3(200, -200, 0);
-		stand.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		GameObject stand = Clickable("Stand", 200, -200);
+		stand.SetActive(false);
 		Add<ItemCatcher>(stand, "Automatic", true);
 		Add<CaughtItemUser>(stand, "m_desiredItems", new[] { m_lamp }, "m_usedVar", lit);
 		chest.SetActive(true);

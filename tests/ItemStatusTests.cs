@@ -29,12 +29,6 @@ public class ItemStatusTests : GameTest
 		return go.GetComponent<ActionQueue>();
 	}
 
-	static void Click()
-	{
-		Player.Press(512, 384);
-		Player.Release(512, 384);
-	}
-
 	[Fact]
 	public void OverridesComeFirstThenImmediateThenEventualUsers()
 	{
@@ -72,17 +66,13 @@ public class ItemStatusTests : GameTest
 	[Fact]
 	public void ClickLauncherRunsTheCurrentQueueAndOffersItsItemsAsTheStateMoves()
 	{
-		GameObject camera = new GameObject("Camera", typeof(Camera), typeof(HybridInput));
-		camera.tag = "MainCamera";
-		camera.camera.orthographicSize = 384;
-		camera.transform.position = new Vector3(0, 0, -100);
+		MainCamera();
 		InventoryItem key = Asset<InventoryItem>("Key", "m_enablers", new[] { Asset<StateBool>("Key1"), Asset<StateBool>("Key2") });
 		InventoryItem lamp = Asset<InventoryItem>("Lamp", "m_enablers", new[] { Asset<StateBool>("Lamp1") });
 		GameObject room = Inactive("Room");
 		MetaState meta = Add<MetaState>(room, "m_stateIDs", new[] { 1, 2, 3 });
-		GameObject door = new GameObject("Door", typeof(BoxCollider));
+		GameObject door = Clickable("Door", 0, 0);
 		door.transform.parent = room.transform;
-		door.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
 		ClickLauncher launcher = door.AddComponent<ClickLauncher>();
 		ActionQueue lampQueue = Queue(lamp);
 		launcher.m_queues = new[] { new LaunchInfo { actionQueue = Queue(key), StateID = 1 }, new LaunchInfo { StateID = 2 }, new LaunchInfo { actionQueue = lampQueue, StateID = 3 } };
@@ -91,12 +81,12 @@ public class ItemStatusTests : GameTest
 		Assert.Equal(ItemManager.ItemStatus.Immediate, m_available[key]);
 		Assert.Equal(ItemManager.ItemStatus.Eventual, m_available[lamp]);
 
-		Click();
-		Click();
+		Click(door.transform);
+		Click(door.transform);
 		Assert.Equal(2, key.Quantity);
 
 		meta.State = 1;
-		Click();
+		Click(door.transform);
 		Assert.Equal(Layer.kIgnoreRaycast, door.layer);
 		Assert.Equal(ItemManager.ItemStatus.None, m_available[key]);
 		Assert.Equal(0, lamp.Quantity);
@@ -108,7 +98,7 @@ public class ItemStatusTests : GameTest
 		Assert.Equal(ItemManager.ItemStatus.Eventual, m_available[lamp]);
 		zoomup.Close();
 		Assert.Equal(ItemManager.ItemStatus.Immediate, m_available[lamp]);
-		Click();
+		Click(door.transform);
 		Assert.Equal(1, lamp.Quantity);
 
 		Player.Set(meta, "m_stateIDs", new[] { 3, 1 });

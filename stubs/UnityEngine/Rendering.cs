@@ -64,8 +64,60 @@ namespace UnityEngine
 		}
 	}
 
+	public class AnimationClip : Object
+	{
+		public float length;
+	}
+
+	/// <summary>Plays its clip: it is playing for the clip's length.</summary>
 	public class Animation : Behaviour
 	{
+		float m_end = -1;
+
+		public AnimationClip clip { get; set; }
+		public bool isPlaying { get { return Time.time < m_end; } }
+
+		public bool Play()
+		{
+			m_end = clip ? Time.time + clip.length : -1;
+			return clip;
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	/// <summary>Plays its clip: it is playing for the clip's length, or until stopped.</summary>
+	public class AudioSource : Behaviour
+	{
+		float m_end = -1;
+
+		public AudioClip clip { get; set; }
+		public bool isPlaying { get { return Time.time < m_end; } }
+
+		public void Play()
+		{
+			m_end = clip ? Time.time + clip.length : -1;
+		}
+
+		public void Stop()
+		{
+			m_end = -1;
+		}
+	}
+
+	/// <summary>Emits while emit is set; Emit() counts a burst.</summary>
+	public class ParticleEmitter : Component
+	{
+		public bool emit;
+		public int bursts;
+
+		public void Emit()
+		{
+			bursts++;
+		}
 	}
 
 	public class Material : Object
