@@ -15,6 +15,13 @@ namespace UnityEngine
 		static int s_depth;
 		static GUISkin s_skin;
 
+		public static Matrix4x4 matrix { get; set; }
+
+		public static void Label(Rect position, string text, GUIStyle style)
+		{
+			Record("Label", text, 0, style);
+		}
+
 		public static GUISkin skin
 		{
 			get { return s_skin ?? (s_skin = ScriptableObject.CreateInstance<GUISkin>()); }
@@ -48,7 +55,7 @@ namespace UnityEngine
 
 		internal static void Record(string kind, string text = null, int depthChange = 0, GUIStyle style = null)
 		{
-			if (style != null && style.name != string.Empty && style.name != kind.ToLower())
+			if (style != null && !string.IsNullOrEmpty(style.name) && style.name != kind.ToLower())
 			{
 				kind += "[" + style.name + "]";
 			}
@@ -177,6 +184,16 @@ namespace UnityEngine
 	public class Font : Object
 	{
 		public Material material { get; set; }
+	}
+
+	public struct Matrix4x4
+	{
+		public Vector3 scale;
+
+		public static Matrix4x4 Scale(Vector3 scale)
+		{
+			return new Matrix4x4 { scale = scale };
+		}
 	}
 
 	public struct Rect

@@ -26,7 +26,7 @@ namespace UnityEngine
 				}
 				return m_sharedMaterial;
 			}
-			set { sharedMaterial = value; }
+			set { m_sharedMaterial = value; m_instanced = true; }
 		}
 
 		/// <summary>The unit square at the object's place, at its scale.</summary>
@@ -44,6 +44,12 @@ namespace UnityEngine
 	{
 		public bool orthographic;
 		public float orthographicSize = 5;
+		public float aspect = 4f / 3;
+		public float depth;
+		public float farClipPlane = 1000;
+		public int cullingMask = -1;
+		public Color backgroundColor;
+		public RenderTexture targetTexture;
 
 		/// <summary>The first active camera tagged MainCamera.</summary>
 		public static Camera main
@@ -124,6 +130,7 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Shader shader;
+		public Texture mainTexture;
 
 		public Material(Shader shader)
 		{
@@ -135,10 +142,71 @@ namespace UnityEngine
 			name = source.name;
 			color = source.color;
 			shader = source.shader;
+			mainTexture = source.mainTexture;
 		}
 	}
 
 	public class Shader : Object
 	{
+		/// <summary>A shader of that name; every name is found.</summary>
+		public static Shader Find(string name)
+		{
+			return new Shader { name = name };
+		}
+	}
+
+	public class Texture : Object
+	{
+		public int width, height;
+	}
+
+	public enum RenderTextureFormat
+	{
+		ARGB32
+	}
+
+	public enum RenderTextureReadWrite
+	{
+		Default
+	}
+
+	public class RenderTexture : Texture
+	{
+		public int depth;
+
+		public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
+		{
+			this.width = width;
+			this.height = height;
+			this.depth = depth;
+		}
+	}
+
+	public class Mesh : Object
+	{
+		public Vector3[] vertices;
+		public Vector2[] uv;
+		public int[] triangles;
+	}
+
+	public class MeshFilter : Component
+	{
+		public Mesh mesh;
+	}
+
+	public class TextMesh : Component
+	{
+		public string text = string.Empty;
+		public Font font;
+	}
+
+	/// <summary>Editor drawing: nothing draws.</summary>
+	public static class Gizmos
+	{
+		public static Color color;
+
+		public static void DrawWireCube(Vector3 center, Vector3 size)
+		{
+		}
 	}
 }
