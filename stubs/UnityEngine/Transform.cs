@@ -56,7 +56,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return Children.Count; } }
 
 		public Transform GetChild(int index)
 		{
