@@ -8,10 +8,6 @@ public class DifficultyScreen : SystemGUIModule
 {
 	[Localizable]
 	public const string kChooseKey = "Choose a difficulty";
-	[Localizable]
-	public const string kCasualKey = "Casual";
-	[Localizable]
-	public const string kExpertKey = "Expert";
 	
 	[SerializeField] protected float m_width = 300;
 	[SerializeField] protected OptionSet m_casualSet;
@@ -25,11 +21,11 @@ public class DifficultyScreen : SystemGUIModule
 	{
 		SystemGUI.StartFlexibleCenteredBox(m_width);
 		GUILayout.Label(LocalText.Get(kChooseKey), SystemGUI.LocalLabelStyle);
-		if (GUILayout.Button(LocalText.Get(kCasualKey), SystemGUI.LocalButtonStyle))
+		if (GUILayout.Button(LocalText.Get(SettingsDifficultyMenu.kCasualKey), SystemGUI.LocalButtonStyle))
 		{
 			Choose(m_casualSet);
 		}
-		if (GUILayout.Button(LocalText.Get(kExpertKey), SystemGUI.LocalButtonStyle))
+		if (GUILayout.Button(LocalText.Get(SettingsDifficultyMenu.kExpertKey), SystemGUI.LocalButtonStyle))
 		{
 			Choose(m_expertSet);
 		}
