@@ -11,8 +11,6 @@ public abstract class MenuElement : MonoBehaviour
 	[SerializeField] protected AnimationClip m_openClip;
 	[SerializeField] protected AnimationClip m_closeClip;
 	
-	public bool IsOpen { get; private set; }
-	
 	/// <summary>
 	/// How long the panel takes to open: its open clip's length.
 	/// </summary>
@@ -23,13 +21,11 @@ public abstract class MenuElement : MonoBehaviour
 	
 	public void Open()
 	{
-		IsOpen = true;
 		StartCoroutine(PlayOpen());
 	}
 	
 	public void Close()
 	{
-		IsOpen = false;
 		StartCoroutine(PlayClose());
 	}
 	
