@@ -29,4 +29,16 @@ public class Node : MonoBehaviour
 	{
 		s_currentNode = this;
 	}
+	
+	/// <summary>
+	/// Records the scene as the profile's location, where Play resumes. The title and upsell scenes
+	/// are no places to resume.
+	/// </summary>
+	protected void Start()
+	{
+		if (m_nodeName != SystemGUI.GetTitleSceneName() && m_nodeName != UpsellScreen.SceneName)
+		{
+			StateManager.CurrentLocationVar().Value = m_nodeName;
+		}
+	}
 }

@@ -55,27 +55,34 @@ public class StateManager : MonoBehaviour, IProfileData
         StartBatching();
         HashSet<StateVariable> setVars = new HashSet<StateVariable>();
 
-        foreach (string s in stateStrings)
+        // A value that can't be read throws, but the load still ends as a load does, so the batch
+        // doesn't stay open and listeners go on hearing changes.
+        try
         {
-            string[] data = s.Split('\t');
-
-            // A missing value is skipped with a warning. Fields beyond the second are ignored.
-            if (data.Length < 2) { Debug.LogWarning(s + " lacks a value and could not be loaded."); continue; }
-
-            StateVariable stateVar = FindVariable(data[0]);
-            if (stateVar != null)
+            foreach (string s in stateStrings)
             {
-                stateVar.Deserialize(data[1]);
-                setVars.Add(stateVar);
-            }
-            else
-            {
-                Debug.LogWarning("The state variable " + data[0] + " was not found");
+                string[] data = s.Split('\t');
+
+                // A missing value is skipped with a warning. Fields beyond the second are ignored.
+                if (data.Length < 2) { Debug.LogWarning(s + " lacks a value and could not be loaded."); continue; }
+
+                StateVariable stateVar = FindVariable(data[0]);
+                if (stateVar != null)
+                {
+                    stateVar.Deserialize(data[1]);
+                    setVars.Add(stateVar);
+                }
+                else
+                {
+                    Debug.LogWarning("The state variable " + data[0] + " was not found");
+                }
             }
         }
-        EndBatching();
-
-        Loading = false;
+        finally
+        {
+            EndBatching();
+            Loading = false;
+        }
 
         // An empty save is treated as a first run: it skips the missing-variable warnings and
         // seeds the profile instead.

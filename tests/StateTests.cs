@@ -110,9 +110,15 @@ public class StateTests : GameTest
 		new GameObject("Profiles", typeof(ProfileManager));
 		Player.Frame();
 		Assert.True(ProfileManager.CurrentProfile.Corrupted);
+		Assert.False(StateManager.Loading);
+		CountingListener listener = new CountingListener();
+		StateManager.Subscribe(m_key, listener);
+		m_key.Value = true;
+		Assert.Equal(1, listener.Count);
 
 		ProfileManager.EnsureProfilesValid();
 		Assert.False(ProfileManager.CurrentProfile.Corrupted);
+		Assert.False(Logged("Cannot nest batches"));
 		Assert.Contains("DoorOpen\tFalse", File.ReadAllLines(Path.Combine(folder, "vars")));
 	}
 

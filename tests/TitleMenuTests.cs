@@ -25,7 +25,7 @@ public class TitleMenuTests : GameTest
 		m_title = Inactive("Title");
 		Add<ProfileManager>(m_title);
 		Add<OptionManager>(m_title);
-		Add<SystemGUI>(m_title);
+		Add<SystemGUI>(m_title, "m_titleSceneName", "Title");
 		Add<Node>(m_title, "m_nodeName", "Title");
 		m_menu = Add<SystemGUIMenu>(m_title, "m_activeModes", new[] { "title" });
 		SystemGUI.SetStateStack("title");
@@ -61,12 +61,17 @@ public class TitleMenuTests : GameTest
 		Assert.Equal("Intro", Loaded());
 		Assert.Contains("Expert\tTrue", File.ReadAllLines(Path.Combine(ProfileManager.CurrentProfile.Folder, "options")));
 
-		m_location.Value = "Hall";
+		Add<Node>(new GameObject("Intro"), "m_nodeName", "Intro");
+		Player.Frame();
+		Assert.Equal("Intro", m_location.Value);
 		m_complete.Value = true;
 		SystemGUI.SetStateStack("title");
 		Player.Frame();
 		Player.Click("Play");
 		Assert.Equal(UpsellScreen.SceneName, Loaded());
+		Add<Node>(new GameObject("Upsell"), "m_nodeName", UpsellScreen.SceneName);
+		Player.Frame();
+		Assert.Equal("Intro", m_location.Value);
 
 		OptionManager.Set(m_unlocked, true, OptionLayer.Global);
 		SystemGUI.SetStateStack("title");
@@ -86,7 +91,7 @@ public class TitleMenuTests : GameTest
 		SystemGUI.SetStateStack("title");
 		Player.Frame();
 		Player.Click("Play");
-		Assert.Equal("Hall", Loaded());
+		Assert.Equal("Intro", Loaded());
 	}
 
 	[Fact]
