@@ -359,7 +359,7 @@ public class BFGLib : MonoBehaviour
 	// BFGLib_LogPurchasePayWallShown
 	public static void LogPurchasePayWallShown(String paywallID)
 	{
-		UnityEngine.Debug.Log("iPhone-only: Logging Purchase Main Menu Shown event...");
+		UnityEngine.Debug.Log("iPhone-only: Logging Purchase Pay Wall Shown event...");
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			using (AndroidJavaClass activityClass = new AndroidJavaClass(BFGLib.kJavaClass))
@@ -424,7 +424,7 @@ public class BFGLib : MonoBehaviour
 	// BFGLib_LogGameCompleted
 	public static void LogGameCompleted()
 	{
-		UnityEngine.Debug.Log("iPhone-only: Logging IAP Close Button event...");
+		UnityEngine.Debug.Log("iPhone-only: Logging Game Completed event...");
 	}
 	
 	// ReportRevenue (set to 0.0m for no revenue, and use at least 2 digits of precision)

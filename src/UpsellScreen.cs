@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The upsell scene's screen: it offers the upgrade. Buy starts the purchase through the store and
-/// waits for it; only a purchase-succeeded notification unlocks the option, at the Global layer,
-/// and goes on to the purchased scene. Back goes to the declined scene.
+/// waits for it; only a purchase-succeeded notification for its product unlocks the option, at the
+/// Global layer, and goes on to the purchased scene. Back goes to the declined scene, waiting or not.
 /// </summary>
 public class UpsellScreen : MonoBehaviour
 {
@@ -61,25 +61,30 @@ public class UpsellScreen : MonoBehaviour
 		{
 			GUILayout.Label(LocalText.Get(kWaitingKey), SystemGUI.LocalLabelStyle);
 		}
-		else
+		else if (GUILayout.Button(LocalText.Get(kBuyKey), SystemGUI.LocalButtonStyle))
 		{
-			if (GUILayout.Button(LocalText.Get(kBuyKey), SystemGUI.LocalButtonStyle))
-			{
-				m_purchasing = true;
-				BFGLib.LogIAPBuyButtonTapped();
-				BFGLib.StartPurchase(m_productID);
-			}
-			if (GUILayout.Button(LocalText.Get(kBackKey), SystemGUI.LocalButtonStyle))
-			{
-				BFGLib.LogIAPCloseButtonTapped();
-				SceneLoader.LoadSceneThroughWhite(s_declinedScene);
-			}
+			m_purchasing = true;
+			BFGLib.LogIAPBuyButtonTapped();
+			BFGLib.StartPurchase(m_productID);
+		}
+		// The store may never answer, so Back stays while a purchase is under way.
+		if (GUILayout.Button(LocalText.Get(kBackKey), SystemGUI.LocalButtonStyle))
+		{
+			BFGLib.LogIAPCloseButtonTapped();
+			SceneLoader.LoadSceneThroughWhite(s_declinedScene);
 		}
 		SystemGUI.EndFlexibleCenteredBox();
 	}
 	
+	/// <summary>
+	/// Only a purchase of this screen's own product unlocks; any other is ignored.
+	/// </summary>
 	protected void OnPurchaseSucceeded(string productID)
 	{
+		if (productID != m_productID)
+		{
+			return;
+		}
 		m_purchasing = false;
 		OptionManager.Set(s_unlockOption, true, OptionLayer.Global);
 		SceneLoader.LoadSceneThroughWhite(s_purchasedScene);

@@ -4,22 +4,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	/// <summary>A confirm screen that goes back on Escape.</summary>
-	public class ConfirmScreen : SystemGUIModule
-	{
-		public override string[] ActiveModes { get { return new[] { "confirm" }; } }
-
-		public override void DrawGUI()
-		{
-			GUILayout.Label("Sure?");
-		}
-
-		public override void HandleEscape()
-		{
-			SystemGUI.PopState();
-		}
-	}
-
 	[Fact]
 	public void MenuDrawsItsButtonsInDrawOrderAndExitPushesTheConfirmState()
 	{
@@ -29,7 +13,7 @@ public class MenuTests : GameTest
 		SystemGUIMenu menu = Add<SystemGUIMenu>(menuObject, "m_activeModes", new[] { "title" });
 		Add<QuitWithConfirmButton>(menuObject, "m_menu", new SystemGUIMenuSignup { menu = menu, drawOrder = 5 }, "m_confirmQuitState", "later");
 		Add<QuitWithConfirmButton>(menuObject, "m_menu", new SystemGUIMenuSignup { menu = menu, drawOrder = 1 }, "m_confirmQuitState", "confirm");
-		Add<ConfirmScreen>(menuObject);
+		Add<QuitConfirmScreen>(menuObject, "m_confirmQuitState", "confirm");
 		menuObject.SetActive(true);
 		Player.Frame();
 		Assert.Equal(new[] { "BeginArea", "FlexibleSpace", "BeginVertical", "Button:Exit", "Button:Exit", "EndVertical", "FlexibleSpace", "EndArea" }, Player.Drawn);
@@ -37,12 +21,32 @@ public class MenuTests : GameTest
 		Player.Click("Exit");
 		Assert.Equal("confirm", SystemGUI.GetCurrentMode());
 		Player.Frame();
-		Assert.Equal(new[] { "Label:Sure?" }, Player.Drawn);
+		Assert.Contains("Label:" + QuitConfirmScreen.kConfirmQuitKey, Player.Drawn);
+	}
 
+	[Fact]
+	public void QuitConfirmationQuitsAndSavesOnYesAndGoesBackOnNoOrEscape()
+	{
+		StateBool door = Asset<StateBool>("DoorOpen");
+		States(door, Asset<StateInt>("HOSeed"), Asset<StateString>("Location"));
+		GameObject menuObject = Inactive("Menu");
+		Add<ProfileManager>(menuObject);
+		Add<SystemGUI>(menuObject);
+		Add<QuitConfirmScreen>(menuObject, "m_confirmQuitState", "confirm");
+		menuObject.SetActive(true);
+		SystemGUI.SetStateStack("title", "confirm");
+		Player.Frame();
+		Player.Click("No");
+		Assert.Equal("title", SystemGUI.GetCurrentMode());
+		SystemGUI.PushState("confirm");
 		Player.PressKey(KeyCode.Escape);
 		Assert.Equal("title", SystemGUI.GetCurrentMode());
-		Player.PressKey(KeyCode.Escape);
-		Assert.Equal("title", SystemGUI.GetCurrentMode());
+
+		SystemGUI.PushState("confirm");
+		door.Value = true;
+		Player.Frame();
+		Player.Click("Yes");
+		Assert.Contains("DoorOpen\tTrue", File.ReadAllLines(Path.Combine(ProfileManager.CurrentProfile.Folder, "vars")));
 	}
 
 	[Fact]

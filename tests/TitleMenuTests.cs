@@ -188,6 +188,8 @@ public class TitleMenuTests : GameTest
 		Player.Frame();
 		Assert.Equal(new[] { "Expert\tTrue", "LeftHanded\tTrue" }, File.ReadAllLines(Path.Combine(ProfileManager.CurrentProfile.Folder, "options")));
 
+		Player.Slide(0, 0.25f);
+		Assert.Equal(0.25f, AudioListener.volume);
 		Player.Click("OK");
 		Assert.Equal("title", SystemGUI.GetCurrentMode());
 	}
@@ -196,17 +198,23 @@ public class TitleMenuTests : GameTest
 	public void UpsellStaysUnpaidUntilTheStoreSaysThePurchaseSucceeded()
 	{
 		UpsellScreen.Configure("Museum", "Title", m_unlocked);
-		GameObject store = new GameObject("Store", typeof(OptionManager), typeof(BFGLib), typeof(UpsellScreen));
+		GameObject store = new GameObject("Store", typeof(OptionManager), typeof(BFGLib));
+		Add<UpsellScreen>(store, "m_productID", "ce");
 		Player.Frame();
 		Player.Click("Buy");
 		Player.Run(2);
 		Assert.False(m_unlocked.Value);
 		Assert.Contains("Label:" + UpsellScreen.kWaitingKey, Player.Drawn);
+		Assert.Contains("Button:Back", Player.Drawn);
 		Assert.Equal(string.Empty, Application.loadedLevelName);
 
+		Player.SendMessage("Store", "SendPurchaseSucceededNotification", "soundtrack_pack");
+		Assert.False(m_unlocked.Value);
 		Player.SendMessage("Store", "SendPurchaseSucceededNotification", "ce");
 		Assert.True(m_unlocked.Value);
 		Assert.Equal("Museum", Loaded());
+		new GameObject("Relaunched", typeof(OptionManager));
+		Assert.True(m_unlocked.Value);
 
 		new GameObject("Upsell", typeof(UpsellScreen));
 		Player.Frame();

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: immediate-mode GUI. Nothing draws: each call made in OnGUI is
 // recorded in draw order with its text ("Button:Play"; in a style of its own "Button[Big]:Play"),
 // and the control the host clicked before the frame answers as clicked (a button true, a toggle its
-// flipped value).
+// flipped value), as the slider the host moved answers with its new value.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +11,10 @@ namespace UnityEngine
 		internal static List<string> s_drawn = new List<string>();
 		internal static List<string> s_lastPass = new List<string>();
 		internal static int s_click = -1;
+		internal static int s_slide = -1;
+		internal static float s_slideValue;
 		static int s_control;
+		internal static int s_slider;
 		static int s_depth;
 		static GUISkin s_skin;
 
@@ -32,6 +35,7 @@ namespace UnityEngine
 		{
 			s_drawn = new List<string>();
 			s_control = 0;
+			s_slider = 0;
 			s_depth = 0;
 		}
 
@@ -39,6 +43,7 @@ namespace UnityEngine
 		{
 			s_lastPass = s_drawn;
 			s_click = -1;
+			s_slide = -1;
 			if (s_depth != 0)
 			{
 				Debug.LogError("GUI Error: You are pushing more GUIClips than you are popping. Make sure they are balanced.");
@@ -50,6 +55,7 @@ namespace UnityEngine
 			s_drawn = new List<string>();
 			s_lastPass = new List<string>();
 			s_click = -1;
+			s_slide = -1;
 			s_skin = null;
 		}
 
@@ -96,7 +102,7 @@ namespace UnityEngine
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
 			GUI.Record("Slider", value.ToString());
-			return value;
+			return GUI.s_slider++ == GUI.s_slide ? Mathf.Clamp(GUI.s_slideValue, leftValue, rightValue) : value;
 		}
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
