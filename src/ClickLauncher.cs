@@ -180,6 +180,12 @@ public class ClickLauncher : ItemDispenser, IManagedInput, IMetaStateControlled
 	
 	public void OnInputUp(Vector2 point)
 	{
+		// Every launcher on the object hears the click, but only the first hands it to the minions
+		if (GetComponent<ClickLauncher>() != this)
+		{
+			return;
+		}
+		
 		// sort minions by priority; execute the first belonging to current meta state
 		foreach(IManagedInput minion in Minions)
 		{

@@ -16,7 +16,11 @@ public class SpriteAnimation : MonoBehaviour
 	{
 		m_playing = m_sequence != null && m_sequence.m_frames.Length > 0;
 		m_startTime = Time.time;
-		ShowFrame();
+		// With no sequence or no frame there is nothing to show
+		if (m_playing)
+		{
+			ShowFrame();
+		}
 	}
 	
 	public void Stop()

@@ -31,7 +31,7 @@ public class ActivityTests : GameTest
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject go = Clickable("Bell" + i, 200 * i - 200, 0);
-			go.AddComponent<SpriteAnimation>().m_sequence = ring;
+			go.AddComponent<SpriteAnimation>().m_sequence = i < 2 ? ring : Asset<SpriteSequence>("Silent", "m_frames", new SpriteUV[0]);
 			bells[i] = go.AddComponent<BellSequenceBell>();
 			bells[i].RingAnim = go.GetComponent<SpriteAnimation>();
 			bells[i].Particles = go.AddComponent<ParticleEmitter>();
@@ -239,6 +239,7 @@ public class ActivityTests : GameTest
 		Assert.Equal(100, first.GetComponent<BoxCollider>().size.y);
 		Assert.Equal(0.5f, first.transform.lossyScale.x, 3);
 		Player.Run(1.6f);
+		Assert.Equal(0.5f, first.transform.lossyScale.x, 3);
 		Assert.True(keyVar.Value);
 		Assert.False(pageVar.Value);
 		Assert.NotNull(GameObject.Find("Key Acquisition"));

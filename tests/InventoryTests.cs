@@ -71,6 +71,9 @@ public class InventoryTests : GameTest
 		Assert.Equal(1, m_keySlot.transform.localScale.x);
 
 		m_keyVars[0].Value = m_keyVars[1].Value = m_lampVar.Value = true;
+		InventoryDisplay.AnimateItemAcquisition(m_lamp, m_keySlot.transform, m_lamp.m_icon, default(SpriteMaterial), m_lampVar);
+		Player.Run(0.7f);
+		Assert.Equal(m_lampSlot.transform.position.x, GameObject.Find("Lamp Acquisition").transform.position.x, 5f);
 		ItemManager.BroadcastUsability(m_lamp, new GameObject("User").AddComponent<ItemUser>(), ItemManager.ItemStatus.Immediate);
 		Player.Run(1);
 		Assert.False(m_keySlot.Silhouette);

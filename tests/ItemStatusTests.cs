@@ -76,12 +76,14 @@ public class ItemStatusTests : GameTest
 		ClickLauncher launcher = door.AddComponent<ClickLauncher>();
 		ActionQueue lampQueue = Queue(lamp);
 		launcher.m_queues = new[] { new LaunchInfo { actionQueue = Queue(key), StateID = 1 }, new LaunchInfo { StateID = 2 }, new LaunchInfo { actionQueue = lampQueue, StateID = 3 } };
+		Add<ClickLauncher>(door, "m_priority", 5, "m_queues", new[] { new LaunchInfo { StateID = 1 }, new LaunchInfo { StateID = 2 }, new LaunchInfo { StateID = 3 } });
 		room.SetActive(true);
 		Player.Frame();
 		Assert.Equal(ItemManager.ItemStatus.Immediate, m_available[key]);
 		Assert.Equal(ItemManager.ItemStatus.Eventual, m_available[lamp]);
 
 		Click(door.transform);
+		Assert.Equal(1, key.Quantity);
 		Click(door.transform);
 		Assert.Equal(2, key.Quantity);
 

@@ -168,9 +168,18 @@ public class ScreenTests : GameTest
 		Assert.Equal("Hidden/Premultiplied Additive", proxy.material.shader.name);
 		Assert.Same(camera.targetTexture, proxy.material.mainTexture);
 
-		Object.DestroyImmediate(workaround);
-		Player.Frame();
+		Object.Destroy(workaround);
+		Player.Run(0.04f);
 		Assert.True(camera.targetTexture == null && proxy.material == null && proxy.GetComponent<MeshFilter>().mesh == null);
+		GameObject bare = Inactive("Bare");
+		Add<KindleMaskWorkaround>(bare, "m_maskObjects", new GameObject[0]);
+		bare.SetActive(true);
+		Player.Frame();
+		MeshRenderer ownProxy = bare.transform.GetChild(1).GetComponent<MeshRenderer>();
+		Object[] freed = { ownProxy.material, ownProxy.GetComponent<MeshFilter>().mesh };
+		Object.Destroy(bare);
+		Player.Run(0.04f);
+		Assert.True(freed[0] == null && freed[1] == null);
 
 		GameObject label = Inactive("Label");
 		Add<OnGUIText>(label, "m_text", new TaggedText { text = "Zoom" });

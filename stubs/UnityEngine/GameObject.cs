@@ -158,13 +158,14 @@ namespace UnityEngine
 		internal override void OnDestroyed()
 		{
 			Propagate(false);
-			foreach (Transform child in new List<Transform>(transform.Children))
-			{
-				child.gameObject.OnDestroyed();
-			}
+			// The object's own scripts get OnDestroy while its children are still there
 			foreach (Component c in m_components.ToArray())
 			{
 				c.Release();
+			}
+			foreach (Transform child in new List<Transform>(transform.Children))
+			{
+				child.gameObject.OnDestroyed();
 			}
 			transform.SetParent(null, true);
 			Player.s_objects.Remove(this);

@@ -56,6 +56,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1024; } }
 		public static int height { get { return 768; } }
-		public static bool showCursor { get; set; }
+		public static bool showCursor { get; set; } = true;
 	}
 }

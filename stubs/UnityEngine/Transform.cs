@@ -30,7 +30,7 @@ namespace UnityEngine
 			set { localPosition = m_parent == null ? value : Vector3.Unscale(value - m_parent.position, m_parent.lossyScale); }
 		}
 
-		/// <summary>Setting the parent keeps the world position, as in Unity.</summary>
+		/// <summary>Setting the parent keeps the world position and scale, as in Unity.</summary>
 		public Transform parent
 		{
 			get { return m_parent; }
@@ -40,6 +40,7 @@ namespace UnityEngine
 		internal void SetParent(Transform value, bool keepWorld)
 		{
 			Vector3 world = position;
+			Vector3 worldScale = lossyScale;
 			if (m_parent != null)
 			{
 				m_parent.Children.Remove(this);
@@ -52,6 +53,7 @@ namespace UnityEngine
 			if (keepWorld)
 			{
 				position = world;
+				localScale = value == null ? worldScale : Vector3.Unscale(worldScale, value.lossyScale);
 			}
 		}
 
