@@ -91,8 +91,7 @@ public class InventoryDisplay : MonoBehaviour
 			int held = DisplayedQuantity(display.Item);
 			int sought = display.Item.Seeking;
 			// An arriving item's slot takes its place in the row, so that the item lands there
-			bool arriving = m_arriving.Exists(a => a.Key == display.Item);
-			if (Hidden || held + sought == 0 && !arriving)
+			if (Hidden || held + sought == 0 && !m_arriving.Exists(a => a.Key == display.Item))
 			{
 				display.Hide();
 				continue;
