@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static int s_slide = -1;
 		internal static float s_slideValue;
 		static int s_control;
-		internal static int s_slider;
+		static int s_slider;
 		static int s_depth;
 		static GUISkin s_skin;
 
@@ -76,6 +76,13 @@ namespace UnityEngine
 			return s_control++ == s_click;
 		}
 
+		/// <summary>Records a slider and answers the value the host moved it to, else its own.</summary>
+		internal static float Slider(float value, float leftValue, float rightValue)
+		{
+			Record("Slider", value.ToString());
+			return s_slider++ == s_slide ? Mathf.Clamp(s_slideValue, leftValue, rightValue) : value;
+		}
+
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			return Control("Button", text, style);
@@ -101,8 +108,7 @@ namespace UnityEngine
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
-			GUI.Record("Slider", value.ToString());
-			return GUI.s_slider++ == GUI.s_slide ? Mathf.Clamp(GUI.s_slideValue, leftValue, rightValue) : value;
+			return GUI.Slider(value, leftValue, rightValue);
 		}
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
