@@ -61,6 +61,7 @@ public class VideoPlayer : MenuElement, IStateListener
 	
 	private	bool				m_bListVisible;
 	private	bool				m_bStop;
+	private	bool				m_bStopRequested;					//set by Stop, read by the running video
 	private SpriteUV			m_CScreenOffUV;
 	private int					m_nCurrentVideo;
 	private Vector3				m_vIndicatorStartPosition;
@@ -82,7 +83,7 @@ public class VideoPlayer : MenuElement, IStateListener
 		}
 		// otherwise us
 		s_CInstance = this;
-		// Also serves as the "idle" flag: PlayInternal refuses to start unless it is true.
+		// Serves as the "idle" flag: PlayInternal refuses to start unless it is true.
 		m_bStop = true;						//animation won't play before video player is turned on
 		m_CScreenOffUV = OffVideoScreen.m_spriteUV;	//save the UV for the off video screen
 		Effects.SetActive(false);
@@ -186,6 +187,7 @@ public class VideoPlayer : MenuElement, IStateListener
 		CloseTutorial();
 		
 		m_bStop = false;	//let the video run
+		m_bStopRequested = false;
 		
 		//start with audio and video
 		AudioManager.PlaySFX(StandardOnSFX);									
@@ -215,10 +217,10 @@ public class VideoPlayer : MenuElement, IStateListener
 		
 		//countdown of the subtitles playalble length
 		float l_fWaitCounter = 0.0f;
-		while (!m_bStop && l_fWaitCounter < a_CVideo.Subtitle.Duration())
+		while (!m_bStopRequested && l_fWaitCounter < a_CVideo.Subtitle.Duration())
 		{
-			// Stop() only sets m_bStop, so it takes effect here on the next frame and then shuts
-			// down through StopInternal.
+			// Stop() only sets m_bStopRequested, so it takes effect here on the next frame and then
+			// shuts down through StopInternal.
 			yield return 1;
 			l_fWaitCounter += Time.deltaTime;
 		}
@@ -277,7 +279,7 @@ public class VideoPlayer : MenuElement, IStateListener
 			return;
 		}
 		
-		s_CInstance.m_bStop = true;
+		s_CInstance.m_bStopRequested = true;
 	}
 	
 	// find the next available video

@@ -64,8 +64,12 @@ public class ScreenTests : GameTest
 		Assert.Equal(-20, indicator.transform.localPosition.y);
 		Assert.True(effects.activeSelf);
 		Click(stop);
-		Player.Run(0.6f);
+		next.Function = VideoPlayerControl.ControlFunction.Play;
+		Player.Run(0.2f);
+		Click(next);
+		Player.Run(0.9f);
 		Assert.False(effects.activeSelf);
+		Assert.Null(screen.GetComponent<Sprite>().GetSpriteUV());
 
 		player.Close();
 		player.Open();
