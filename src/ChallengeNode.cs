@@ -192,9 +192,9 @@ public class ChallengeNode : IStateListener
                 }
                 if (check.m_int != null)
                 {
-                    // Sets the counter to exactly the threshold, which can lower a value that was
-                    // already higher.
-                    check.m_int.Value = check.m_meetOrExceed;
+                    // Raises the counter to the threshold, never lowering a value that was already
+                    // higher.
+                    check.m_int.Value = Mathf.Max(check.m_int.Value, check.m_meetOrExceed);
                 }
             }
         }

@@ -129,11 +129,11 @@ public class HOListTouchScroller : MonoBehaviour, IInputInterloper
         while (elapsed < duration)
         {
             m_scrolled.localPosition = Vector3.Lerp(initial, target, Mathfx.Sinerp(0f, 1f, elapsed / duration));
-            // The loop never sets the exact target, so the position ends at the last interpolated
-            // step short of it. A drag during the animation competes with it.
+            // A drag during the animation competes with it.
             yield return 1;
             elapsed += Time.deltaTime;
         }
+        m_scrolled.localPosition = target;
 
         yield break;
     }
