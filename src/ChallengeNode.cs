@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System. Collections;
+using System.Collections;
 
 /// <summary>
 /// One challenge in the graph. Completion is derived from its checkers, which are re-evaluated

@@ -9,7 +9,7 @@ public class ItemParade : MonoBehaviour
 	public static bool ItemParadeExists
 	{
 		// UnityEngine.Object's bool conversion also reports false for a destroyed instance.
-		get { return (bool)m_instance; }
+		get { return m_instance; }
 	}
 	
 	public float m_spread = 200;

@@ -332,7 +332,7 @@ public class VideoPlayer : MenuElement, IStateListener
 	{
 		// Entry n sits n*IndicatorHeight below the start, e.g. entry 2 with height 20 is 40 units
 		// down.
-		Indicator.transform.localPosition = m_vIndicatorStartPosition + Vector3.down * (float) m_nCurrentVideo * IndicatorHeight;
+		Indicator.transform.localPosition = m_vIndicatorStartPosition + Vector3.down * m_nCurrentVideo * IndicatorHeight;
 	}
 	
 	//interactivility for the menu
