@@ -54,7 +54,7 @@ public class HOListTouchScroller : MonoBehaviour, IInputInterloper
         HybridInput.RegisterInterloper(null);
         
         // Layer 0 restores normal raycasting, undoing the ignore layer set on press.
-        gameObject.layer = 0;
+        gameObject.layer = Layer.kDefault;
         
         // Returning true after real movement keeps the release from counting as a click on the
         // item below.
@@ -97,7 +97,7 @@ public class HOListTouchScroller : MonoBehaviour, IInputInterloper
         
         // Layer 2 is Unity's Ignore Raycast layer, so this object stops blocking hits while it
         // drags.
-        gameObject.layer = 2;
+        gameObject.layer = Layer.kIgnoreRaycast;
         m_movedDuringDrag = false;
         HybridInput.RegisterInterloper(this);
 

@@ -22,7 +22,7 @@ public class InventoryScrollButton : MonoBehaviour
 	{
 		// Layer 2 is Unity's built-in Ignore Raycast layer, so the button cannot be clicked while
 		// hidden or while the GUI is not interactive.
-		gameObject.layer = (!GameGUIManager.Interactive || Hidden || InventoryDisplay.Hidden) ? 2 : 0;
+		gameObject.layer = (!GameGUIManager.Interactive || Hidden || InventoryDisplay.Hidden) ? Layer.kIgnoreRaycast : Layer.kDefault;
 		
 		if(Hidden || InventoryDisplay.Hidden || !GameGUIManager.Visible)
 		{

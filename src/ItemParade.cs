@@ -117,7 +117,7 @@ public class ItemParade : MonoBehaviour
 			itemParadeItem.m_sprite = itemSprite;
 			itemParadeItem.m_stateVariable = m_items[i].m_stateVariable;
 			// Layer 2 is set while the item animates in and reset to 0 afterwards.
-			itemSprite.gameObject.layer = 2;
+			itemSprite.gameObject.layer = Layer.kIgnoreRaycast;
 			BoxCollider itemCollider = itemSprite.GetComponent<BoxCollider>();
 			itemCollider.size = new Vector3(itemSprite.m_spriteUV.size.x, itemSprite.m_spriteUV.size.y, 0);
 
@@ -148,7 +148,7 @@ public class ItemParade : MonoBehaviour
 				Destroy(spriteScaler);
 			}
 
-			itemSprite.gameObject.layer = 0;
+			itemSprite.gameObject.layer = Layer.kDefault;
 		}
 		
 		float introEndTime = Time.time;
