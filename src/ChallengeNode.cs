@@ -158,10 +158,10 @@ public class ChallengeNode : IStateListener
             {
                 foreach (ChallengeNode node in m_prerequisites)
                 {
-                    ChallengeNode child = node.GetBackwardsChallenge();
-                    if (child != null)
+                    ChallengeNode ancestor = node.GetBackwardsChallenge();
+                    if (ancestor != null)
                     {
-                        return child;
+                        return ancestor;
                     }
                 }
             }
@@ -180,9 +180,9 @@ public class ChallengeNode : IStateListener
         if (!Complete && !m_forcedComplete)
         {
             m_forcedComplete = true;
-            foreach (ChallengeNode child in Prerequisites)
+            foreach (ChallengeNode prerequisite in Prerequisites)
             {
-                child.ForceComplete();
+                prerequisite.ForceComplete();
             }
             foreach (StateVariableChecker check in m_checks)
             {

@@ -99,8 +99,8 @@ public class ItemDispenser : MonoBehaviour
 	protected List<InventoryItem> GetItemsFrom(GameObject a_CObject)
 	{	List<InventoryItem> cItems = new List<InventoryItem>();
 		// One entry per GetItemAction on the object, so duplicates are kept.
-		foreach (GetItemAction cGetManyAction in a_CObject.GetComponents<GetItemAction>())
-			cItems.Add(cGetManyAction.m_item);
+		foreach (GetItemAction cGetItemAction in a_CObject.GetComponents<GetItemAction>())
+			cItems.Add(cGetItemAction.m_item);
 
 		return cItems;
 	}

@@ -35,7 +35,7 @@ public class KindleMaskWorkaround : MonoBehaviour
 		
 		// Layers 8 to 11 are treated as zoomup layers.
 		bool inZoomup = objectLayer == 8 || objectLayer == 9 || objectLayer == 10 || objectLayer == 11;
-		bool wreakingLayers = false;
+		bool maskHoldsBoundingRenderer = false;
 		if(inZoomup)
 		{
 			if(m_boundingRenderer)
@@ -46,7 +46,7 @@ public class KindleMaskWorkaround : MonoBehaviour
 				{
 					foreach(GameObject obj in m_maskObjects)
 						if(current == obj.transform)
-							wreakingLayers = true;
+							maskHoldsBoundingRenderer = true;
 				}
 			}
 		}
@@ -57,7 +57,7 @@ public class KindleMaskWorkaround : MonoBehaviour
 		if(inZoomup)
 		{
 			string message = "Kindle workaround is in a zoomup. Mask-related objects will be removed from the zoomup hierarchy.";
-			if(wreakingLayers)
+			if(maskHoldsBoundingRenderer)
 				message += " Since this will result in the bounding renderer being removed, the camera and proxy sprite will be made children of the workaround object instead.";
 			Debug.Log(message, this);
 		}
@@ -105,7 +105,7 @@ public class KindleMaskWorkaround : MonoBehaviour
 		newCameraPos.z = minZ - m_depthTolerance;
 		m_camera.transform.position = newCameraPos;
 		
-		if(m_boundingRenderer && !wreakingLayers)
+		if(m_boundingRenderer && !maskHoldsBoundingRenderer)
 			m_camera.transform.parent = m_boundingRenderer.transform;
 		else
 			m_camera.transform.parent = transform;
@@ -118,7 +118,7 @@ public class KindleMaskWorkaround : MonoBehaviour
 		// Proxy uses the workaround's own layer so the main cameras draw it in place of the masks.
 		m_sprite.gameObject.layer = objectLayer;
 		m_sprite.transform.position = m_bounds.center;
-		if(m_boundingRenderer && !wreakingLayers)
+		if(m_boundingRenderer && !maskHoldsBoundingRenderer)
 			m_sprite.transform.parent = m_boundingRenderer.transform;
 		else
 			m_sprite.transform.parent = transform;
